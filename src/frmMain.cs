@@ -52,7 +52,7 @@ namespace BrakingHeadCE
 
 			foreach (System.Windows.Forms.MenuItem MenuItem1 in this.mnuLevel.MenuItems)
 			{
-				this.LevelMenuColl.Add(MenuItem1);
+				if (MenuItem1.Text != "-") this.LevelMenuColl.Add(MenuItem1);
 			}
 
 			this.eventAdd();
