@@ -77,8 +77,18 @@ namespace BrakingHeadCE
 		{
 			if (this.openFileDialog1.ShowDialog() == DialogResult.OK)
 			{
+				System.Drawing.Bitmap NewImage;
+				try
+				{
+					NewImage = new System.Drawing.Bitmap(this.openFileDialog1.FileName);
+				}
+				catch
+				{
+					MessageBox.Show("Can't open the picture " + this.openFileDialog1.FileName);
+					return;
+				}
 				this.CurrentLevel = 0;
-				this.Pazzle.SetImage(new System.Drawing.Bitmap(this.openFileDialog1.FileName));
+				this.Pazzle.SetImage(NewImage);
 				this.OpenLevels();
 
 
@@ -136,6 +146,7 @@ namespace BrakingHeadCE
 					this.WindowState = FormWindowState.Maximized;
 				}
 			}
+			fSettings.Dispose();
 		}
 
 		private void mnuMix_Click(object sender, System.EventArgs e)
@@ -147,7 +158,11 @@ namespace BrakingHeadCE
 		{
 			try
 			{
-				MySet.CreateSession(true);
+				if (!MySet.CreateSession(true))
+				{
+					MySet.showError("Error while save to settings file");
+					return;
+				}
 				MySet.SaveSettings("pXSize", Pazzle.pXSize);
 				MySet.SaveSettings("pYSize", Pazzle.pYSize);
 				MySet.SaveSettings("Level", Pazzle.Level);
@@ -200,6 +215,7 @@ namespace BrakingHeadCE
 			}
 			catch
 			{
+				MySet.CloseSession(false);
 				SaveAllSettings();
 			}
 			finally
@@ -289,6 +305,7 @@ namespace BrakingHeadCE
 		{
 			frmAbout fAbout = new frmAbout();
 			fAbout.ShowDialog();
+			fAbout.Dispose();
 		}
 
 

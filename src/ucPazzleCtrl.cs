@@ -291,7 +291,9 @@ namespace BrakingHeadCE
                     Rr.Width = W1;
                     Rr.Height = H1;
 
+                    Image OldImage = PB.Image;
                     PB.Image = CopyBitmap(this.pImage, Rr);                                  //set image part
+                    if (OldImage != null) OldImage.Dispose();
                     
                 }
             }
@@ -315,9 +317,10 @@ namespace BrakingHeadCE
             {
                 if (O.GetType() == typeof(PictureBox))
                 {
-                    Control C = (PictureBox)O;
+                    PictureBox C = (PictureBox)O;
                     this.Controls.Remove(C);
                     C.Dispose();
+                    if (C.Image != null) C.Image.Dispose();
                 }
             }
             this.Clicks = 0;
@@ -347,7 +350,7 @@ namespace BrakingHeadCE
             pLose = false;
             CountDowner = 6;
             tmrMain.Enabled = true;
-            pazzleNewGameHandler(this, this.Clicks);
+            if (pazzleNewGameHandler != null) pazzleNewGameHandler(this, this.Clicks);
         }
         #region events
         /// <summary>
@@ -372,8 +375,8 @@ namespace BrakingHeadCE
                     break;
                 }
             }
-            if (PazzleDoneCheck() & pLose == false) { pazzleDoneHandler(this, this.Clicks); }
-            pazzleClickHandler(this, this.Clicks);
+            if (PazzleDoneCheck() & pLose == false & pazzleDoneHandler != null) { pazzleDoneHandler(this, this.Clicks); }
+            if (pazzleClickHandler != null) pazzleClickHandler(this, this.Clicks);
         }
         #endregion
         /// <summary>
@@ -458,12 +461,14 @@ namespace BrakingHeadCE
             {
                 components.Dispose();
             }
+            if (disposing && (MainImage != null)) MainImage.Dispose();
             base.Dispose(disposing);
         }
 
         private void InitializeComponent()
         {
-            this.tmrMain = new System.Windows.Forms.Timer();
+            this.components = new System.ComponentModel.Container();
+            this.tmrMain = new System.Windows.Forms.Timer(this.components);
             this.lblCountDown = new System.Windows.Forms.Label();
             this.SuspendLayout();
             // 

@@ -63,6 +63,13 @@ public class JobTests : PuzzleTest
         Assert.Equal("Level done! New level opened!\nTotal clicks: " + p.Clicks, message);
         Assert.Equal(new[] { true, true, false, false, false, false }, Levels(f).Select(m => m.Enabled));
         Assert.Equal("Mix", Menu(f, "mnuMix").Text);
+
+        using (ucPazzleCtrl alone = new ucPazzleCtrl())
+        {
+            alone.NewGame();
+            EndCountDown(alone);
+            Solve(alone);
+        }
     }
 
     [Fact]
@@ -88,17 +95,24 @@ public class JobTests : PuzzleTest
     public void LoadPicture_PlaysTheChosenFileWithNoClickLimit()
     {
         string file = Path.Combine(Path.GetTempPath(), "BrakingHeadCE-picture.png");
+        string notPicture = Path.Combine(Path.GetTempPath(), "BrakingHeadCE-notes.txt");
         using (Bitmap b = new Bitmap(70, 80)) b.Save(file, ImageFormat.Png);
+        File.WriteAllText(notPicture, "not a picture");
         frmMain f = Start();
         ucPazzleCtrl p = Pazzle(f);
         OpenFileDialog dialog = Get<OpenFileDialog>(f, "openFileDialog1");
-
-        Box(() => Menu(f, "mnuLoadPicture").PerformClick(), box =>
+        System.Action<string> load = name => Box(() => Menu(f, "mnuLoadPicture").PerformClick(), box =>
         {
-            Get<ComboBox>(dialog, "fileNameComboBox").Text = file;
+            Get<ComboBox>(dialog, "fileNameComboBox").Text = name;
             Get<Button>(dialog, "openSaveButton").PerformClick();
         });
+        Bitmap level = p.pImage;
 
+        load(notPicture);
+        Assert.Same(level, p.pImage);
+        Assert.True(Levels(f)[0].Checked);
+
+        load(file);
         Assert.Equal(new Size(70, 80), p.pImage.Size);
         Assert.True(Menu(f, "mnuLoadPicture").Checked);
         Assert.DoesNotContain(Levels(f), m => m.Checked);
@@ -151,14 +165,14 @@ public class JobTests : PuzzleTest
         Box(() => Menu(f, "mnuAbout").PerformClick(), box =>
         {
             about = (frmAbout)box;
+            Assert.Equal("BrakingHeadCE v1.0.0", about.Text);
+            Assert.Equal(" v1.0.0", Get<Label>(about, "lbl_v").Text);
+            Assert.StartsWith("A sliding picture puzzle.", Get<Label>(about, "lblInfo").Text);
+            Assert.Equal(new Size(234, 86), Get<PictureBox>(about, "pb_logo").Image.Size);
             Get<MenuItem>(box, "mnuClose").PerformClick();
         });
 
         Assert.Equal(DialogResult.OK, about.DialogResult);
-        Assert.Equal("BrakingHeadCE v1.0.0", about.Text);
-        Assert.Equal(" v1.0.0", Get<Label>(about, "lbl_v").Text);
-        Assert.StartsWith("A sliding picture puzzle.", Get<Label>(about, "lblInfo").Text);
-        Assert.Equal(new Size(234, 86), Get<PictureBox>(about, "pb_logo").Image.Size);
     }
 
     [Fact]
