@@ -33,8 +33,6 @@ public class RuleTests : PuzzleTest
         ucPazzleCtrl p = new ucPazzleCtrl();
         int done = 0;
         p.PazzleDoneEvent += (s, clicks) => done++;
-        p.PazzleClickEvent += (s, clicks) => { };
-        p.PazzleNewGameEvent += (s, clicks) => { };
         p.SetImage(new Bitmap(70, 80));
 
         Click(p, 54);
