@@ -22,7 +22,7 @@ namespace BrakingHeadCE
 		private MainMenu mainMenu1;
 		private ucPazzleCtrl Pazzle;
 		private MenuItem mnuGame;
-		private MenuItem mnuRefresh;
+		private MenuItem mnuNewGame;
 		private MenuItem mnuLoadPicture;
 		private OpenFileDialog openFileDialog1;
 		private MenuItem mnuSettings;
@@ -39,7 +39,7 @@ namespace BrakingHeadCE
 		private MenuItem mnulvl4;
 		private MenuItem mnulvl5;
 		private MenuItem menuItem10;
-		private MenuItem mnulvlf;
+		private MenuItem mnulvl6;
 		#endregion Designer generated code
 
 		int LastOpenedLevel = 1;
@@ -228,7 +228,7 @@ namespace BrakingHeadCE
 			}
 		}
 
-		private void mnulvl1_Click(object sender, System.EventArgs e)
+		private void mnuLevel_Click(object sender, System.EventArgs e)
 		{
 			this.CurrentLevel = int.Parse(((MenuItem) sender).Text);
 			this.LevelMenuSet();
@@ -336,7 +336,7 @@ namespace BrakingHeadCE
 		private void InitializeComponent() {
 			this.mainMenu1 = new System.Windows.Forms.MainMenu();
 			this.mnuGame = new System.Windows.Forms.MenuItem();
-			this.mnuRefresh = new System.Windows.Forms.MenuItem();
+			this.mnuNewGame = new System.Windows.Forms.MenuItem();
 			this.menuItem3 = new System.Windows.Forms.MenuItem();
 			this.mnuLevel = new System.Windows.Forms.MenuItem();
 			this.mnulvl1 = new System.Windows.Forms.MenuItem();
@@ -345,7 +345,7 @@ namespace BrakingHeadCE
 			this.mnulvl4 = new System.Windows.Forms.MenuItem();
 			this.mnulvl5 = new System.Windows.Forms.MenuItem();
 			this.menuItem10 = new System.Windows.Forms.MenuItem();
-			this.mnulvlf = new System.Windows.Forms.MenuItem();
+			this.mnulvl6 = new System.Windows.Forms.MenuItem();
 			this.mnuLoadPicture = new System.Windows.Forms.MenuItem();
 			this.menuItem4 = new System.Windows.Forms.MenuItem();
 			this.mnuSettings = new System.Windows.Forms.MenuItem();
@@ -364,7 +364,7 @@ namespace BrakingHeadCE
 			// 
 			// mnuGame
 			// 
-			this.mnuGame.MenuItems.Add(this.mnuRefresh);
+			this.mnuGame.MenuItems.Add(this.mnuNewGame);
 			this.mnuGame.MenuItems.Add(this.menuItem3);
 			this.mnuGame.MenuItems.Add(this.mnuLevel);
 			this.mnuGame.MenuItems.Add(this.mnuLoadPicture);
@@ -375,10 +375,10 @@ namespace BrakingHeadCE
 			this.mnuGame.MenuItems.Add(this.mnuExit);
 			this.mnuGame.Text = "Game";
 			// 
-			// mnuRefresh
+			// mnuNewGame
 			// 
-			this.mnuRefresh.Text = "New Game";
-			this.mnuRefresh.Click += new System.EventHandler(this.mnuNewGame_Click);
+			this.mnuNewGame.Text = "New Game";
+			this.mnuNewGame.Click += new System.EventHandler(this.mnuNewGame_Click);
 			// 
 			// menuItem3
 			// 
@@ -392,48 +392,48 @@ namespace BrakingHeadCE
 			this.mnuLevel.MenuItems.Add(this.mnulvl4);
 			this.mnuLevel.MenuItems.Add(this.mnulvl5);
 			this.mnuLevel.MenuItems.Add(this.menuItem10);
-			this.mnuLevel.MenuItems.Add(this.mnulvlf);
+			this.mnuLevel.MenuItems.Add(this.mnulvl6);
 			this.mnuLevel.Text = "Level";
 			// 
 			// mnulvl1
 			// 
 			this.mnulvl1.Checked = true;
 			this.mnulvl1.Text = "1";
-			this.mnulvl1.Click += new System.EventHandler(this.mnulvl1_Click);
+			this.mnulvl1.Click += new System.EventHandler(this.mnuLevel_Click);
 			// 
 			// mnulvl2
 			// 
 			this.mnulvl2.Enabled = false;
 			this.mnulvl2.Text = "2";
-			this.mnulvl2.Click += new System.EventHandler(this.mnulvl1_Click);
+			this.mnulvl2.Click += new System.EventHandler(this.mnuLevel_Click);
 			// 
 			// mnulvl3
 			// 
 			this.mnulvl3.Enabled = false;
 			this.mnulvl3.Text = "3";
-			this.mnulvl3.Click += new System.EventHandler(this.mnulvl1_Click);
+			this.mnulvl3.Click += new System.EventHandler(this.mnuLevel_Click);
 			// 
 			// mnulvl4
 			// 
 			this.mnulvl4.Enabled = false;
 			this.mnulvl4.Text = "4";
-			this.mnulvl4.Click += new System.EventHandler(this.mnulvl1_Click);
+			this.mnulvl4.Click += new System.EventHandler(this.mnuLevel_Click);
 			// 
 			// mnulvl5
 			// 
 			this.mnulvl5.Enabled = false;
 			this.mnulvl5.Text = "5";
-			this.mnulvl5.Click += new System.EventHandler(this.mnulvl1_Click);
+			this.mnulvl5.Click += new System.EventHandler(this.mnuLevel_Click);
 			// 
 			// menuItem10
 			// 
 			this.menuItem10.Text = "-";
 			// 
-			// mnulvlf
+			// mnulvl6
 			// 
-			this.mnulvlf.Enabled = false;
-			this.mnulvlf.Text = "6";
-			this.mnulvlf.Click += new System.EventHandler(this.mnulvl1_Click);
+			this.mnulvl6.Enabled = false;
+			this.mnulvl6.Text = "6";
+			this.mnulvl6.Click += new System.EventHandler(this.mnuLevel_Click);
 			// 
 			// mnuLoadPicture
 			// 

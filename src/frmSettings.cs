@@ -140,7 +140,7 @@ namespace BrakingHeadCE
                 this.rbEasy.TabIndex = 3;
                 this.rbEasy.Tag = "20";
                 this.rbEasy.Text = "Easy";
-                this.rbEasy.CheckedChanged += new System.EventHandler(this.rbEasy_CheckedChanged);
+                this.rbEasy.CheckedChanged += new System.EventHandler(this.rbDifficulty_CheckedChanged);
                 // 
                 // lblDiff
                 // 
@@ -159,7 +159,7 @@ namespace BrakingHeadCE
                 this.rbNormal.TabStop = false;
                 this.rbNormal.Tag = "50";
                 this.rbNormal.Text = "Normal";
-                this.rbNormal.CheckedChanged += new System.EventHandler(this.rbEasy_CheckedChanged);
+                this.rbNormal.CheckedChanged += new System.EventHandler(this.rbDifficulty_CheckedChanged);
                 // 
                 // rbHard
                 // 
@@ -170,7 +170,7 @@ namespace BrakingHeadCE
                 this.rbHard.TabStop = false;
                 this.rbHard.Tag = "100";
                 this.rbHard.Text = "Hard";
-                this.rbHard.CheckedChanged += new System.EventHandler(this.rbEasy_CheckedChanged);
+                this.rbHard.CheckedChanged += new System.EventHandler(this.rbDifficulty_CheckedChanged);
                 // 
                 // textBox1
                 // 
@@ -290,7 +290,7 @@ namespace BrakingHeadCE
             /// Shared by all three difficulty buttons; the sender's Tag (20, 50 or 100) becomes
             /// DLevel.
             /// </summary>
-            private void rbEasy_CheckedChanged(object sender, EventArgs e)
+            private void rbDifficulty_CheckedChanged(object sender, EventArgs e)
             {
             //change difficulty level
                 DLevel = int.Parse(((RadioButton)sender).Tag.ToString());

@@ -40,7 +40,7 @@ public class JobTests : PuzzleTest
         Assert.Equal("89 left", Menu(f, "mnuMix").Text);
         PictureBox old = Tiles(p)[0];
 
-        Menu(f, "mnuRefresh").PerformClick();
+        Menu(f, "mnuNewGame").PerformClick();
 
         Assert.Equal(0, p.Clicks);
         Assert.Equal("90 left", Menu(f, "mnuMix").Text);

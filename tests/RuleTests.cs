@@ -73,7 +73,7 @@ public class RuleTests : PuzzleTest
         ucPazzleCtrl p = Pazzle(f);
         Assert.Equal(new[] { false, false, false, false, false, true }, Levels(f).Select(m => m.Checked));
 
-        Menu(f, "mnulvlf").PerformClick();
+        Menu(f, "mnulvl6").PerformClick();
         Assert.Equal(new[] { false, false, false, false, false, true }, Levels(f).Select(m => m.Checked));
         Assert.Equal("40 left", Menu(f, "mnuMix").Text);
         EndCountDown(p);
