@@ -64,8 +64,7 @@ namespace BrakingHeadCE
           {
               get
               {
-                  Rectangle r = new Rectangle(0, 0, pWidth, pHeight);
-                  return r;
+                  return new Rectangle(0, 0, pWidth, pHeight);
               }
           }
 
@@ -309,7 +308,7 @@ namespace BrakingHeadCE
             ArrayList AL = new ArrayList();
             foreach(Control C in this.Controls){
                 if(C.GetType() == typeof(PictureBox)){
-                    AL.Add((PictureBox)C);
+                    AL.Add(C);
                 }
             }
 
